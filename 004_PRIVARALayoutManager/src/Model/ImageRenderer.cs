@@ -113,7 +113,7 @@ namespace PRIVARA.LayoutManager.Model
                                 VenderName = "IXVOMEX MIVOLIX",
                                 VenderVersion = "01.00",
                                 Description = string.Empty,
-                            }, AddImageType.PresetManually);
+                            }, AddImageType.PlaceHolder);
 
                             var bmp = this.RenderPage(page);
 
@@ -534,7 +534,7 @@ namespace PRIVARA.LayoutManager.Model
 
             switch (frameType)
             {
-                case FrameType.FreeLayout:
+                case FrameType.Free:
                     if (layoutType == LayoutType.Free)
                     {
                         // Free placement sizes by the photo itself: its longer pixel side, capped
@@ -560,8 +560,8 @@ namespace PRIVARA.LayoutManager.Model
 
 
                     break;
-                case FrameType.SimpleTemplate:
-                case FrameType.FullTemplate:
+                case FrameType.FixedAspect:
+                case FrameType.FixedSize:
                     if (layoutType == LayoutType.Justification)
                     {
                         var laidout = Math.Max(layoutedSize.Width, layoutedSize.Height);

@@ -1,4 +1,3 @@
-using PRIVARA.Controls.Extentions;
 using PRIVARA.LayoutManager.Properties;
 using System;
 using System.ComponentModel;
@@ -12,7 +11,6 @@ using System.Windows.Interop;
 using PRIVARA.OrderController.Imaging;
 using System.Globalization;
 using PRIVARA.Controls;
-using PRIVARA.Layout;
 using System.Collections.Generic;
 using PRIVARA.LayoutManager.PrintService.Adorners;
 

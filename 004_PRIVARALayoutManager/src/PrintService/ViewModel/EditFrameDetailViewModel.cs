@@ -9,17 +9,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using PRIVARA.LayoutManager.Imaging;
 using BaseLibrary.Common;
 using PRIVARA.LayoutManager.PrintService.View;
 using PRIVARA.OrderController.Imaging;
 using PRIVARA.OrderController.Logging;
-using PRIVARA.OrderController.Settings;
 using FenriDex;
 using PRIVARA.LayoutManager.PrintService.Controls;
 using FenriDex.Model;
-using GeometricObject;
-using BaseLibrary.Windows.Imaging;
 using System.Windows.Interop;
 
 namespace PRIVARA.LayoutManager.PrintService.ViewModel
@@ -337,7 +333,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 			double ratio = ctrl ? 0.1 : 1.0;
 			Point pt = Point.Parse(parameter);
 			LayoutVM.SelectedItem.Translate(pt.X * ratio, pt.Y * ratio);
-			if (LayoutVM.Selection == SelectionType.TextSelection)
+			if (LayoutVM.Selection == SelectionType.Text)
 			{
 				var text = LayoutVM.SelectedItem as TextItemViewModel;
 				// Text is validated against the layout width and height after every move; images
@@ -409,7 +405,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 			double scale = double.Parse(parameter);
 			// Images and text use different step sizes. For example, parameter "1" on an image
 			// gives 0.02, or 0.002 with Ctrl; on text it gives 0.05.
-			if (LayoutVM.Selection == SelectionType.ImageSelection)
+			if (LayoutVM.Selection == SelectionType.Image)
 			{
 				scale *= 0.02;
 			}
@@ -639,7 +635,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 		private void OpenTextEditWindow()
 		{
 			// With no text selected, this command adds a caption instead of editing one.
-			if (LayoutVM.Selection != SelectionType.TextSelection)
+			if (LayoutVM.Selection != SelectionType.Text)
 			{
 				AddText();
 				return;
@@ -658,7 +654,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 		{
 			// Editing is always allowed because it does not change the count. Adding is allowed
 			// only below three captions.
-			if (LayoutVM.TextList.Count() < 3 || LayoutVM.Selection == SelectionType.TextSelection)
+			if (LayoutVM.TextList.Count() < 3 || LayoutVM.Selection == SelectionType.Text)
 				return true;
 			else
 				return false;
@@ -679,7 +675,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 		/// <returns></returns>
 		private bool CanImageCorrection()
 		{
-			if (LayoutVM.Selection != SelectionType.ImageSelection)
+			if (LayoutVM.Selection != SelectionType.Image)
 				return false;
 			else
 				return true;
@@ -698,8 +694,8 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 		{
 			// Any image or text selection allows move, rotate, scale and clear; only no selection
 			// or a not-editable one blocks them.
-			if (LayoutVM.Selection == SelectionType.NoSelection ||
-                LayoutVM.Selection == SelectionType.NotEditableSelection)
+			if (LayoutVM.Selection == SelectionType.None ||
+                LayoutVM.Selection == SelectionType.EmptyImage)
 				return false;
 			else
 				return true;
@@ -716,7 +712,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 			// bypass CanOpenTextEditWindow.
 			if (LayoutVM.TextList.Count() >= 3)
 			{
-				Log.OutputLog(LogLevel.Warning, "Text is already exist more than 3 items...  Skip AddText");
+				Log.OutputLog(LogLevel.Warn, "Text is already exist more than 3 items...  Skip AddText");
 				return;
 			}
 

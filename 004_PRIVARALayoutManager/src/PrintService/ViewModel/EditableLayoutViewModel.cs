@@ -104,7 +104,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
         /// </summary>
         private void RefreshLayoutSize(IEnumerable<string> imagePathList)
         {
-            if (this.Type == FrameType.Main && this.ImageList.Count == 1)
+            if (this.Type == FrameType.Free && this.ImageList.Count == 1)
             {
                 // 特定条件を満たしている場合レイアウトのサイズを再計算する
                 // レイアウトを作り直ししてもフリーレイアウトのサイズは戻さないのでここで作り直し

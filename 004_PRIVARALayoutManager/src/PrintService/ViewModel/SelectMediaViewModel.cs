@@ -1,12 +1,9 @@
 using PRIVARA.LayoutManager.Model;
 using PRIVARA.LayoutManager.Model.Storage;
-using PRIVARA.LayoutManager.PrintService.Page;
 
-using PRIVARA.OrderController.Constants;
 using PRIVARA.OrderController.Logging;
 
 using BaseLibrary.Common;
-using BaseLibrary.DialogService;
 
 using System;
 using System.ComponentModel;

@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using PRIVARA.Imaging.Media;
-using PRIVARA.LayoutManager.Common;
-using PRIVARA.LayoutManager.EditorService.Common;
-using PRIVARA.LayoutManager.EditorService.Model.Media;
 using PRIVARA.LayoutManager.Model.Storage;
 using PRIVARA.OrderController.Logging;
 using Microsoft.Win32;

@@ -168,17 +168,17 @@ namespace PRIVARA.LayoutManager.SetupService.ViewModel
                 this.Pieces = layout.GetFrameCount();
                 switch (layout.Type)
                 {
-                    case FenriDex.FrameType.Idfree:    // 写真なしID
+                    case FenriDex.FrameType.Free:      // サイズなし（用紙・写真に合わせる）
                         this.FrameSize = "---";
                         break;
 
-                    case FenriDex.FrameType.Nup:       // 連枠
+                    case FenriDex.FrameType.FixedAspect: // 比率固定（拡大縮小可）
                         // N2 formats with two decimals in the current culture, for example "89.00*
-                        // x 127.00*". The asterisks mark multi-piece frames.
+                        // x 127.00*". The asterisks mark a nominal size that the frame may scale from.
                         this.FrameSize = string.Format("{0:N2}* x {1:N2}*", layout.OriginalLayout.Width, layout.OriginalLayout.Height);
                         break;
 
-                    case FenriDex.FrameType.Pict:      // 通常
+                    case FenriDex.FrameType.FixedSize: // サイズ固定
                         this.FrameSize = string.Format("{0:N2} x {1:N2}", layout.OriginalLayout.Width, layout.OriginalLayout.Height);
                         break;
 
