@@ -73,5 +73,39 @@ namespace BaseLibrary.Common
             FormatConvertedBitmap converted = new FormatConvertedBitmap(input, format, null, 0);
             return new WriteableBitmap(converted);
         }
+
+        public static System.Windows.Size GetImageSize(string path)
+        {
+            // Only the header is read; the pixels are not decoded.
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                var frame = BitmapFrame.Create(stream, BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
+                return new System.Windows.Size(frame.PixelWidth, frame.PixelHeight);
+            }
+        }
+
+        public static DateTime? GetImageTakenDate(string path)
+        {
+            // The EXIF date taken, or null when the file has none or cannot be read.
+            try
+            {
+                using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    var frame = BitmapFrame.Create(stream, BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
+                    var metadata = frame.Metadata as BitmapMetadata;
+                    DateTime date;
+                    // DateTaken is a string made with the current culture.
+                    if (metadata != null && DateTime.TryParse(metadata.DateTaken, out date))
+                    {
+                        return date;
+                    }
+                    return null;
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
     }
 }
