@@ -170,7 +170,7 @@ namespace PRIVARA.OrderController.Imaging
         {
             get
             {
-                var image = new DrawingImage(this.CreatePlacement(this.Rotate));
+                var image = new DrawingImage(this.CreatePlacement());
                 image.Freeze();
                 return image;
             }
@@ -276,8 +276,9 @@ namespace PRIVARA.OrderController.Imaging
         }
 
         /// <summary>
-        /// Renders the placement to a bitmap of the frame at dpi, without the Rotate turn: scaled and
-        /// turned by Transform.TransVector, moved by Transform.OffsetPoint, clipped to the frame.
+        /// Renders the placement to a bitmap of the frame at dpi. Rotate turns the photo inside the
+        /// frame and the frame itself is never turned, so the bitmap holds what Drawing shows: no
+        /// caller turns it afterwards.
         /// </summary>
         public ComposableImage ToComposableImageWithoutRotate(int dpi)
         {
@@ -290,7 +291,7 @@ namespace PRIVARA.OrderController.Imaging
             using (var dc = visual.RenderOpen())
             {
                 dc.PushTransform(new ScaleTransform(toDip, toDip));
-                dc.DrawDrawing(this.CreatePlacement(0));
+                dc.DrawDrawing(this.CreatePlacement());
                 dc.Pop();
             }
             var bitmap = new RenderTargetBitmap(pixelWidth, pixelHeight, dpi, dpi, PixelFormats.Pbgra32);
@@ -305,18 +306,18 @@ namespace PRIVARA.OrderController.Imaging
         }
 
         /// <summary>
-        /// The placement, turned by rotate degrees, in pixels at InputDpi, with the frame from (0, 0) to its size. A transparent
+        /// The placement in pixels at InputDpi, with the frame from (0, 0) to its size. A transparent
         /// rectangle over the whole frame keeps the drawing's bounds at the frame where the photo does
         /// not cover it.
         /// </summary>
-        private DrawingGroup CreatePlacement(int rotate)
+        private DrawingGroup CreatePlacement()
         {
             var frame = new Rect(0, 0, this.PaperSize.Width / 25400.0 * this.InputDpi, this.PaperSize.Height / 25400.0 * this.InputDpi);
             var photo = this.EditedImage;
 
-            // rotate and TransVector as one complex factor; the offset is from the frame's centre.
-            var factor = Complex.FromPolarCoordinates(1.0, rotate * Math.PI / 180.0) * this.Transform.TransVector;
-            var offset = this.Transform.OffsetPoint;
+            // Rotate and TransVector as one complex factor; the offset, in mm, is from the frame's centre.
+            var factor = Complex.FromPolarCoordinates(1.0, this.Rotate * Math.PI / 180.0) * this.Transform.TransVector;
+            var offset = this.Transform.OffsetPoint * (this.InputDpi / 25.4);
             var matrix = new Matrix(factor.Real, factor.Imaginary, -factor.Imaginary, factor.Real,
                 frame.Width / 2 + offset.Real, frame.Height / 2 + offset.Imaginary);
 

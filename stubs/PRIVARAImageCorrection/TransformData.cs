@@ -1,7 +1,8 @@
 // Stand-in for the placement data of the maker's image-correction library, which can't be had.
 // A placement maps the photo, turned by ImageSourceController.Rotate and centred on the origin, into the
-// frame: each point z becomes z * TransVector + OffsetPoint, measured from the frame's centre. The units
-// are pixels: the photo's own pixels and the frame's at ImageSourceController.InputDpi.
+// frame: each point z becomes z * TransVector + OffsetPoint, measured from the frame's centre.
+// TransVector maps the photo's own pixels to the frame's at ImageSourceController.InputDpi; OffsetPoint
+// is in millimetres, the layout's unit, so that a move of one unit moves a photo as far as a text.
 using System;
 using System.Numerics;
 

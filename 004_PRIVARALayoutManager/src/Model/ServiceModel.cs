@@ -130,7 +130,9 @@ namespace PRIVARA.LayoutManager.Model
                 selectedPhotoList.Add(new SelectedPhotoInfo
                 {
                     OriginalPath = path,
-                    WorkingPath = workingPath
+                    // The writer joins the relative part with '/', which GetFullPath turns into the
+                    // separators of Uri.LocalPath, with which the pages compare this path.
+                    WorkingPath = Path.GetFullPath(workingPath)
                 });
                 return true;
             }
