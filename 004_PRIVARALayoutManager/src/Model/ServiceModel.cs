@@ -38,6 +38,8 @@ namespace PRIVARA.LayoutManager.Model
             StorageAdapter = new XmlStorageAdapter();
             FrameDataList = new ObservableCollection<FrameData>();
             LayoutDataList = new ObservableCollection<LayoutData>();
+            // A new order starts without the previous customer's correction, frame and category.
+            AppInstanceSettings.Instance.ClearSettings();
         }
 
         public MediaList GetMediaList()

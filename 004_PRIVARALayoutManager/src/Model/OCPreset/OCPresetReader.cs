@@ -8,12 +8,10 @@ using PRIVARA.LayoutManager.Model.Storage;
 namespace PRIVARA.LayoutManager.Model.OCPreset
 {
     /// <summary>
-    /// プリセットファイルの読み込みクラス
+    /// Reads a preset file: an .sql file with one INSERT statement per line. Records of table
+    /// Preset become presets, and the CorrectionStep column of table SystemSetting gives
+    /// CorrectionStep. Table names are compared ignoring case.
     /// </summary>
-    /// <remarks>
-    /// The file is an .sql file with one INSERT statement per line. Records of table Preset
-    /// become presets, and the CorrectionStep column of table SystemSetting gives CorrectionStep.
-    /// </remarks>
     public class OCPresetReader
     {
         private const string PresetTable = "Preset";
@@ -61,11 +59,11 @@ namespace PRIVARA.LayoutManager.Model.OCPreset
                     continue;
                 }
 
-                if (record.Table == PresetTable)
+                if (string.Equals(record.Table, PresetTable, StringComparison.OrdinalIgnoreCase))
                 {
                     presets.Add(ToPreset(record));
                 }
-                else if (record.Table == SystemSettingTable && record.Fields.ContainsKey(CorrectionStepField))
+                else if (string.Equals(record.Table, SystemSettingTable, StringComparison.OrdinalIgnoreCase) && record.Fields.ContainsKey(CorrectionStepField))
                 {
                     correctionStep = int.Parse(Unquote(record.Fields[CorrectionStepField]), CultureInfo.InvariantCulture);
                 }

@@ -22,5 +22,14 @@ namespace PRIVARA.LayoutManager.PrintService.View
             var viewModel = (ClosingViewModel)this.DataContext;
             viewModel.StartRenderCommand.Execute(null);
         }
+
+        /// <summary>
+        /// レンダリングを中断する
+        /// </summary>
+        private void OnCancel(object sender, RoutedEventArgs e)
+        {
+            var viewModel = (ClosingViewModel)this.DataContext;
+            viewModel.CancelRender();
+        }
     }
 }

@@ -25,6 +25,8 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
                 {
                     value.Parent = this;
                 }
+                // Read on every page change, so a change made in setup applies without a restart.
+                ShowAdminMenu = new XmlStorageAdapter().GetSystemSettings().ShowAdminMenu;
                 SetProperty(ref currentPage, value);
             }
         }
@@ -46,8 +48,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 
         public MainWindowViewModel()
         {
-            // Full screen is read once, at start; ShowAdminMenu is read again on each return
-            // home.
+            // Full screen is read once, at start.
             var systemSetting = new XmlStorageAdapter().GetSystemSettings();
             IsFullScreenMode = systemSetting.IsFullScreenMode;
 
@@ -59,10 +60,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
         /// </summary>
         public void NavigateToHome()
         {
-            // Settings are read on every return home, so changes made in setup apply without a
-            // restart.
             var systemSetting = new XmlStorageAdapter().GetSystemSettings();
-            ShowAdminMenu = systemSetting.ShowAdminMenu;
 
             // With HideStartPage on, home is the media selection page.
             if (systemSetting.HideStartPage)
