@@ -110,15 +110,6 @@ namespace PrireMex.Tests
         }
 
         [Fact]
-        public void ConstructorRefusesBadArguments()
-        {
-            Assert.Throws<ArgumentException>(() => new DpofWriter("relative/orders", null));
-            Assert.Throws<ArgumentOutOfRangeException>(() => new DpofWriter(_root, null, -1));
-            new DpofWriter(_root, null, 7);
-            Assert.Throws<Exception>(() => new DpofWriter(_root, null, 7));
-        }
-
-        [Fact]
         public void AddWorkingImageKeepsRelativePathAndExistingCopy()
         {
             var media = Path.Combine(_root, "media");

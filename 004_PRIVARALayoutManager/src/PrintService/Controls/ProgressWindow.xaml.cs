@@ -6,20 +6,16 @@ using PRIVARA.OrderController.Logging;
 namespace PRIVARA.LayoutManager.PrintService.Controls
 {
     /// <summary>
-    /// ProgressWindow.xaml の相互作用ロジック
+    /// The progress window. It runs the DoBackground handler on a BackgroundWorker as soon as it
+    /// is shown. ShowDialog returns the handler's result, and false when the work was cancelled
+    /// or threw.
     /// </summary>
-    /// <remarks>
-    /// Runs the DoBackground handler on a BackgroundWorker as soon as the window is shown.
-    /// ShowDialog returns the handler's result, and false when the work was cancelled or threw.
-    /// </remarks>
     public partial class ProgressWindow : Window
     {
         private BackgroundWorker worker;
 
         /// <summary>
-        /// バックグラウンド処理. It runs on the worker thread, reports progress through the worker
-        /// (percent, and a string array whose second entry is the file name), sets e.Cancel when
-        /// it stops on CancellationPending, and returns whether it succeeded.
+        /// バックグラウンド処理
         /// </summary>
         public event Func<DoWorkEventArgs, BackgroundWorker, bool> DoBackground;
 
@@ -61,6 +57,9 @@ namespace PRIVARA.LayoutManager.PrintService.Controls
 
         private void OnDoWork(object sender, DoWorkEventArgs e)
         {
+            // The handler reports progress through the worker (percent, and a string array whose
+            // second entry is the file name), sets e.Cancel when it stops on CancellationPending,
+            // and returns whether it succeeded.
             e.Result = this.DoBackground(e, this.worker);
         }
 

@@ -7,12 +7,10 @@ using System.Windows.Media;
 namespace PRIVARA.LayoutManager.PrintService.Controls
 {
     /// <summary>
-    /// TextEditWindow.xaml の相互作用ロジック
+    /// The text edit window. The properties read and write the controls directly, so values set
+    /// before ShowDialog are shown, and the edited values are read after it. IsCommited tells
+    /// whether OK was pressed.
     /// </summary>
-    /// <remarks>
-    /// The properties read and write the controls directly, so values set before ShowDialog are
-    /// shown, and the edited values are read after it. IsCommited tells whether OK was pressed.
-    /// </remarks>
     public partial class TextEditWindow : Window
     {
         /// <summary>
@@ -89,13 +87,14 @@ namespace PRIVARA.LayoutManager.PrintService.Controls
         }
 
         /// <summary>
-        /// フォント. Set it after FontList, so that the list shows it selected.
+        /// フォント
         /// </summary>
         public FontFamily SelectedFont
         {
             get { return (this.cmbFont.SelectedItem as FontFamily) ?? this.selectedFont; }
             set
             {
+                // Set it after FontList, so that the list shows it selected.
                 this.selectedFont = value;
                 this.cmbFont.SelectedItem = value;
             }
