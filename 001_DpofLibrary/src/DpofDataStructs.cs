@@ -25,7 +25,7 @@ namespace DpofLibrary
             writer.WriteLine("GEN REV = {0}", Revision);
             writer.WriteLine("GEN CRT = \"{0}\" -{1}", Creater, CreaterVersion);
             // The date and time parts are separated by colons, not by dashes or spaces.
-            writer.WriteLine("GEN DTM = {0}", DateTime.ToString("yyyy:MM:dd:HH:mm:ss"));
+            writer.WriteLine("GEN DTM = {0}", DateTime.ToString("yyyy:MM:dd:HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
             writer.WriteLine("VUQ RGN = BGN");
             writer.WriteLine("VUQ VNM = \"{0}\" -ATR \"{1}\"", VenderName, VenderAttribute);
             writer.WriteLine("VUQ VER = {0}", VenderVersion);

@@ -141,12 +141,17 @@ namespace DpofLibrary
             }
             else
             {
-                // Only the file name is kept, so same-named images from different folders share
-                // one destination, and the later one replaces the earlier.
+                // Only the file name is kept; a same-named image from another folder gets a
+                // numbered name, so it doesn't replace the earlier one.
                 relativePath = Path.GetFileName(newJob.OriginalImagePath);
+                for (int i = 1; JobList.Any(o => o.ImageSource == "../IMAGE/" + relativePath && o.OriginalImagePath != newJob.OriginalImagePath); i++)
+                {
+                    relativePath = Path.GetFileNameWithoutExtension(newJob.OriginalImagePath) + "_" + i + Path.GetExtension(newJob.OriginalImagePath);
+                }
             }
 
-            newJob.ImageSource = Path.Combine("../IMAGE",relativePath);
+            // DPOF paths use forward slashes whatever the machine's separator.
+            newJob.ImageSource = "../IMAGE/" + relativePath;
             // The job is listed before the file is placed, so a failed copy or move still leaves
             // its entry in JobList.
             JobList.Add(newJob);
@@ -161,8 +166,8 @@ namespace DpofLibrary
                 Directory.CreateDirectory(dirName);
             }
 
-            // File.Copy and File.Move throw if the target exists, so an earlier file is removed
-            // first.
+            // File.Copy and File.Move throw if the target exists, so an earlier copy of the same
+            // image is removed first.
             if (File.Exists(addImagePath))
             {
                 Log.OutputLog(LogLevel.Verbose, "{0} is already exists. remove this image", new object[] { addImagePath });

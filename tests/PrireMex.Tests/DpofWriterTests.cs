@@ -94,6 +94,19 @@ namespace PrireMex.Tests
         }
 
         [Fact]
+        public void AddImageKeepsSameNamedImagesFromOtherFolders()
+        {
+            var writer = new DpofWriter(_root, null, 1);
+
+            var first = writer.AddImage(Job(MakeImage("one/a.jpg", "first")));
+            var second = writer.AddImage(Job(MakeImage("two/a.jpg", "second")));
+
+            Assert.Equal("first", File.ReadAllText(first));
+            Assert.Equal("second", File.ReadAllText(second));
+            Assert.Equal("../IMAGE/a_1.jpg", writer.JobList[1].ImageSource);
+        }
+
+        [Fact]
         public void WriteNeedsHeaderAndWrittenOrderRefusesChanges()
         {
             var writer = new DpofWriter(_root, null, 5);
