@@ -99,9 +99,9 @@ namespace FenriDex
 			{
 				// ペースト
 				var clipboardImage = data.GetData(DataFormats.Bitmap);
-				// Only a RenderTargetBitmap is kept; any other bitmap object sets Source to null,
-				// which shows the placeholder.
-				Source = clipboardImage as RenderTargetBitmap;
+				// Any bitmap is kept, whether drawn here or pasted from another application; an
+				// object that is not a bitmap sets Source to null, which shows the placeholder.
+				Source = clipboardImage as BitmapSource;
 			}
 			else
 			{
@@ -119,8 +119,8 @@ namespace FenriDex
 		public override void Reset()
 		{
 			base.Reset();
-			Source = new BitmapImage(
-				new Uri("pack://application:,,,/FenriDex;component/Images/generic_picture.png"));
+			// Cleared to null, so the placeholder shows and IsEmpty is true again.
+			Source = null;
 		}
 	}
 }

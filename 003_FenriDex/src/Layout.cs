@@ -398,6 +398,8 @@ namespace FenriDex
             var fixedDpi = isFixedDpi ? dpi : dpi * targetScale;
 
             // ウォーターマークの描画
+            AdornerLayer adornerLayer = null;
+            WatermarkAdorner watermarkAdorner = null;
             if(this.Watermark != null)
             {
                 // ページの場合は入れ子なので1個降りてチェック
@@ -412,8 +414,8 @@ namespace FenriDex
                 {
                     watermarkCanvas = this.OriginalLayout;
                 }
-                var adornerLayer = AdornerLayer.GetAdornerLayer(watermarkCanvas);
-                var watermarkAdorner = new WatermarkAdorner(watermarkCanvas, this.Watermark);
+                adornerLayer = AdornerLayer.GetAdornerLayer(watermarkCanvas);
+                watermarkAdorner = new WatermarkAdorner(watermarkCanvas, this.Watermark);
                 adornerLayer.Add(watermarkAdorner);
                 this.OriginalLayout.UpdateLayout();
                 this.OriginalLayout.ApplyTemplate();
@@ -444,6 +446,15 @@ namespace FenriDex
                 // Returns null when the bitmap cannot be made, such as with a zero pixel size;
                 // callers need to check.
                 return null;
+            }
+            finally
+            {
+                // The watermark belongs to this render only; each render that sets it adds it
+                // again, so it neither stays on the shown layout nor stacks.
+                if(watermarkAdorner != null)
+                {
+                    adornerLayer.Remove(watermarkAdorner);
+                }
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -177,20 +178,24 @@ namespace FenriDex
                         {
                             item.ImageDropped += this.OnImageDropped;
                         }
+                        this.subscribedItems = new List<ImageItemViewModel>(this.imageList);
                     }
                 }
             }
         }
         private ObservableCollection<ImageItemViewModel> imageList;
+        // The items subscribed to, since a Reset (Clear) lists no old items.
+        private List<ImageItemViewModel> subscribedItems = new List<ImageItemViewModel>();
 
         /// <summary>
-        /// Keeps the item subscriptions in step with added, removed and replaced items.
+        /// Keeps the item subscriptions in step with added, removed, replaced and cleared items.
         /// </summary>
         void ImageList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.OldItems != null)
+            IList oldItems = e.Action == NotifyCollectionChangedAction.Reset ? this.subscribedItems : e.OldItems;
+            if (oldItems != null)
             {
-                foreach (ImageItemViewModel item in e.OldItems)
+                foreach (ImageItemViewModel item in oldItems)
                 {
                     item.ImageDropped -= this.OnImageDropped;
                 }
@@ -202,6 +207,7 @@ namespace FenriDex
                     item.ImageDropped += this.OnImageDropped;
                 }
             }
+            this.subscribedItems = new List<ImageItemViewModel>(this.imageList);
         }
 
         protected virtual void OnImageDropped(object sender, DropEventArgs e)

@@ -159,10 +159,11 @@ namespace FenriDex
         {
             base.Rotate(rot);
 
-            // Snaps to the next multiple of 90 in the direction of rot. From 100, remain is 10, so
-            // a negative rot gives 90 and a positive one gives 180. From -100, remain is -10,
-            // giving -90 or 0. When rot is 0 and the angle is off the grid, nothing changes.
-            var remain = Model.Rotate % 90;
+            // Snaps to the next multiple of 90 in the direction of rot. remain is taken as 0 to 90
+            // for negative angles too. From 100, remain is 10, so a negative rot gives 90 and a
+            // positive one gives 180. From -100, remain is 80, giving -180 or -90. When rot is 0
+            // and the angle is off the grid, nothing changes.
+            var remain = (Model.Rotate % 90 + 90) % 90;
             if (remain == 0.0)
             {
                 Model.Rotate += rot;
@@ -186,6 +187,8 @@ namespace FenriDex
             base.Reset();
 
             Model.Reset();
+
+            this.UpdateTransform();
         }
         /// <summary>
         /// Only the offset is clamped, to plus or minus half the canvas. Width 152 limits X to -76

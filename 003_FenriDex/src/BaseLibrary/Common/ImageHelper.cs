@@ -49,9 +49,10 @@ namespace BaseLibrary.Common
 
             encoder.Frames.Add(BitmapFrame.Create(image));
             // FileMode.Create overwrites an existing file.
-            FileStream stream = new FileStream(filename, FileMode.Create, FileAccess.Write);
-            encoder.Save(stream);
-            stream.Close();
+            using (FileStream stream = new FileStream(filename, FileMode.Create, FileAccess.Write))
+            {
+                encoder.Save(stream);
+            }
         }
 
         public static BitmapSource LoadImage(string path)
