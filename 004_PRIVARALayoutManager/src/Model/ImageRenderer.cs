@@ -121,8 +121,10 @@ namespace PRIVARA.LayoutManager.Model
                             {
                                 // The value returned by AddImage is the output path, so the order
                                 // entry is added before the image exists; a page whose render
-                                // returns null keeps its entry with no file.
-                                this.FileOut(bmp, item, null);
+                                // returns null keeps its entry with no file. A failed write ends
+                                // the job as a failure.
+                                if (!this.FileOut(bmp, item, null))
+                                    throw new System.IO.IOException("Failed to write " + item);
                             }
 
                             count++;
@@ -140,8 +142,10 @@ namespace PRIVARA.LayoutManager.Model
                     GC.Collect();
                 }
 
-                // The order file is written only after every page; a cancel or error skips it.
-                writer.Write();
+                // The order file is written only after every page; a cancel or error skips it, and
+                // a failed write ends the job as a failure.
+                if (!writer.Write())
+                    throw new System.IO.IOException("Failed to write the order");
 
                 if (progress != null)
                     progress.Report(new RenderWorkProgressInfo(100, "完了"));
@@ -170,7 +174,7 @@ namespace PRIVARA.LayoutManager.Model
                     progress.Report(new RenderWorkProgressInfo(100, "Failed to Rendering"));
                 }
 
-                result = true;
+                result = false;
             }
 
             return result;
@@ -251,7 +255,7 @@ namespace PRIVARA.LayoutManager.Model
                         Task.Factory.StartNew(() =>
                         {
                             frameImage = this.RenderFrame(item.first, mode, layoutedSize, false);
-                        }, CancellationToken.None, TaskCreationOptions.None, sche);
+                        }, CancellationToken.None, TaskCreationOptions.None, sche).Wait();
                     }
 
                     if (item.first.IsRotated)

@@ -268,8 +268,10 @@ namespace PRIVARA.LayoutManager.Model
             
             try
             {
-                // The folder is deleted first; if that throws, the frame stays in the list.
-                Directory.Delete(folder, true);
+                // The folder is deleted first; if that throws, the frame stays in the list. A
+                // folder that is already gone only drops the entry.
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
                 Config.FrameList.Remove(frame);
             }
             catch(Exception ex)

@@ -39,8 +39,7 @@ namespace PRIVARA.LayoutManager.Model.Storage
 
         /// <summary>
         /// This is the serialized form of IconSource, since the Uri property itself is XmlIgnore.
-        /// Null maps to null both ways. The string must be an absolute URI, because new Uri(string)
-        /// throws UriFormatException on a relative one.
+        /// Null maps to null both ways. The string may be an absolute or a relative URI.
         /// </summary>
         public string IconSourcePath
         {
@@ -50,7 +49,7 @@ namespace PRIVARA.LayoutManager.Model.Storage
             }
             set
             {
-                IconSource = value == null ? null : new Uri(value);
+                IconSource = value == null ? null : new Uri(value, UriKind.RelativeOrAbsolute);
             }
         }
 

@@ -70,7 +70,7 @@ namespace PRIVARA.LayoutManager.Model.Storage
             }
 
             var s = new XmlSerializer(typeof(Config));
-            using (FileStream fs = new FileStream(StoragePath, FileMode.Open))
+            using (FileStream fs = new FileStream(StoragePath, FileMode.Open, FileAccess.Read))
             {
                 var ret = new Config();
                 ret = s.Deserialize(fs) as Config;

@@ -329,6 +329,12 @@ namespace PRIVARA.LayoutManager.PrintService.View
                     break;
             }
 
+            // Ln stands for the print count rather than a colour, and has no grid to snap to.
+            if (YmcdView.YmcdCountIndex.Ln == _ymcd.Selected)
+            {
+                return;
+            }
+
             // The enum member's name must match a property name on CorrectionParamYmcd. If either
             // is renamed, GetProperty returns null and this line throws.
             var params_property = typeof(CorrectionParamYmcd).GetProperty(_ymcd.Selected.ToString());

@@ -35,11 +35,12 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 			this.RegistedFrameView = new BaseLibrary.Common.MultiSelectCollectionView<FrameData>(this.RegistedFrameList);
 
 			var lastUsedCategory = AppInstanceSettings.Instance;
-			int selectedID = lastUsedCategory.LastUsedCategory ?? this.CategoryList.FirstOrDefault().CategoryId;
+			int? selectedID = lastUsedCategory.LastUsedCategory;
 			string selectedFrame = lastUsedCategory.LastUsedFrame;
 
 			//カテゴリの初期値を設定
-			this.SelectedCategory = this.CategoryList.FirstOrDefault(o => o.CategoryId == selectedID);
+			// A saved category that no longer exists falls back to the first one.
+			this.SelectedCategory = this.CategoryList.FirstOrDefault(o => o.CategoryId == selectedID) ?? this.CategoryList.FirstOrDefault();
 
 			// LayoutList is filled by the SelectedCategory setter just above, so this must run
 			// after the category is set. With no saved frame, the first loaded frame's path is
@@ -88,6 +89,8 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 		}
 		void OnSelectedCategoryChanged()
 		{
+			if (this.SelectedCategory == null)
+				return;
 			var categoryID = this.SelectedCategory.CategoryId;
 			var layoutList = this.model.GetFrameList().Where(o => o.Categories.Any(i => i == categoryID));
 
@@ -138,6 +141,9 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 			};
 
 			var ui = System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext();
+			// The frame is kept here, since SelectedLayout may be null by the time the
+			// continuation runs.
+			var frame = this.SelectedLayout.Frame;
 			// The short delay on a pool thread followed by a continuation on the UI scheduler lets
 			// the new detail view build its layout before images are attached. Everything in the
 			// continuation runs on the UI thread.
@@ -151,7 +157,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 
 				//設定を保存する
 				var setting = AppInstanceSettings.Instance;
-				setting.LastUsedFrame = this.SelectedLayout.Frame.Path;
+				setting.LastUsedFrame = frame.Path;
 
 				UpdatePhotoState();
 
@@ -534,10 +540,10 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
 				// UI thread.
 				await System.Threading.Tasks.Task.Delay(10);
 				AutoAttachImages();
-				this.IsAttaching = false;
 			}
 			finally
 			{
+				this.IsAttaching = false;
 				System.Windows.Input.Mouse.OverrideCursor = null;
 			}
 			await System.Threading.Tasks.Task.Delay(10);//DPIに合わせてサイズが更新されるのを待つ

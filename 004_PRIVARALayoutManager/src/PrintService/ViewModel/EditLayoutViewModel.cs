@@ -282,7 +282,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
         private async void Regist()
         {
             // Anything over the 3000-page limit is refused outright and nothing is generated.
-            if(this.TotalPageCount >= 3000)
+            if(this.TotalPageCount > 3000)
             {
                 var message = string.Format(Resources.Str_Msg_GenerateLayoutWarn, 3000);
                 MessageBox.Show(message, Resources.Str_Msg_Confirm, MessageBoxButton.OK, MessageBoxImage.Asterisk);

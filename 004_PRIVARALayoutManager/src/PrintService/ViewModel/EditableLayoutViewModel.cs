@@ -52,7 +52,7 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
             // サイズを再計算
             RefreshLayoutSize(imagePathList);
             // 一括ロードの場合は残りのイメージ領域をすべて埋める
-            var imageList = this.ImageList.Zip(imagePathList, (first, second) => new{first = first, second = second});
+            var imageList = this.ImageList.OfType<EditableLayoutItemViewModel>().Zip(imagePathList, (first, second) => new{first = first, second = second});
             foreach (var item in imageList)
             {
                 var editable = item.first as EditableLayoutItemViewModel;
@@ -72,15 +72,17 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
             RefreshLayoutSize(imagePathList);
             // 現在選択中のイメージ以降を領域を埋める
             int index = this.ImageList.IndexOf(image);
-            // Starts at the selected slot. Earlier slots keep their photos.
-            var rest = this.ImageList.Skip(index);
+            // Starts at the selected slot. Earlier slots keep their photos, and slots that are not
+            // editable are passed over.
+            var rest = this.ImageList.Skip(index).OfType<EditableLayoutItemViewModel>();
             var zipImageList = rest.Zip(imagePathList, (first, second) => new { first = first, second = second });
             foreach (var item in zipImageList)
             {
                 var editable = item.first as EditableLayoutItemViewModel;
                 editable.AttacheImage(item.second);
             }
-            // The first pair is the selected slot itself, so the selection does not move.
+            // The first pair is the selected slot itself when it is editable, so the selection does
+            // not move.
             this.SelectedItem = zipImageList.FirstOrDefault().first;
             FrameDateTime = GetFirstImageTakenDate();
         }

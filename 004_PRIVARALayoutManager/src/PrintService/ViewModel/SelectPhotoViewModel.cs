@@ -207,18 +207,19 @@ namespace PRIVARA.LayoutManager.PrintService.ViewModel
         private IEnumerable<FileInfo> GetSourceFiles(string path, bool isAllDirectories)
         {
             var ofiles = new DirectoryInfo(path);
-            var optionPath = isAllDirectories ? System.IO.SearchOption.AllDirectories : System.IO.SearchOption.TopDirectoryOnly;
+            // Folders that can't be read, such as a card's system folder, are skipped; hidden and
+            // system files are still listed.
+            var optionPath = new EnumerationOptions { RecurseSubdirectories = isAllDirectories, IgnoreInaccessible = true, AttributesToSkip = 0 };
             var tmp = new FileInfo[] { };
 
             try
             {
-                // Extensions are lowercased so ".JPG" matches too. Names starting with ".＿" are
-                // skipped. Any exception, including one from a single unreadable subfolder during
-                // a recursive search, is only traced, and an empty list is returned.
+                // Extensions are lowercased so ".JPG" matches too. Names starting with "._" are
+                // skipped. Any other exception is only traced, and an empty list is returned.
                 tmp = ofiles
                     .GetFiles("*", optionPath)
                     .Where(f => _supportExts.Contains(f.Extension.ToLower()))
-                    .Where(f => !(f.Name.StartsWith(".＿")))
+                    .Where(f => !(f.Name.StartsWith("._")))
                     .ToArray();
             }
             catch (Exception ex)
